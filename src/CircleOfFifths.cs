@@ -118,6 +118,7 @@ namespace CircleDemo
 
 		void CircleOfFifths_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
+			Invalidate();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -209,8 +210,8 @@ namespace CircleDemo
 					for (int i = 0; i <= m_pieceCount; i++)
 					{
 						double angle = ((from + i * pieceAngle) / 180.0 * Math.PI);
-						float dx = (float)Math.Sin(angle) * minL / 2;
-						float dy = (float)Math.Cos(angle) * minL / 2;
+						float dx = (float)Math.Cos(angle) * minL / 2;
+						float dy = (float)Math.Sin(angle) * minL / 2;
 						g.DrawLine(p, x, y, x + dx, y + dy);
 					}
 
@@ -228,7 +229,7 @@ namespace CircleDemo
 			// index 27.
 			int n = x + y * m_pieceCount;
 			string cap = string.Empty;
-			if (!(n >= Caption.Count || n <= 0)) {
+			if (!(n >= Caption.Count || n < 0)) {
 				cap = Caption[n];
 			}
 			return cap;

@@ -32,6 +32,8 @@ namespace CircleDemo.Tests
 			typeof(CircleOfFifths).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(wheel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0) });
 
+		static bool Dark(Color c) => c.R + c.G + c.B < 300;
+
 		[Fact]
 		public void StartShowsTwelvePiecesByFourRingsWithCaptionsAndCentreDisc()
 		{
@@ -46,6 +48,11 @@ namespace CircleDemo.Tests
 					PointF caption0 = wheel.GetPieceCenter(new Point(0, 0));
 					// Between caption 0 and the disc's edge.
 					Assert.Equal(Color.CadetBlue.ToArgb(), bmp.GetPixel((int)caption0.X, (int)caption0.Y - 20).ToArgb());
+					int textPixels = 0;
+					for (int x = -3; x <= 3; x++)
+						for (int y = -5; y <= 5; y++)
+							if (bmp.GetPixel((int)caption0.X + x, (int)caption0.Y + y).ToArgb() != Color.CadetBlue.ToArgb()) textPixels++;
+					Assert.True(textPixels > 0, "caption 0 is not drawn");
 				}
 			}
 		}
@@ -107,6 +114,53 @@ namespace CircleDemo.Tests
 				wheel.CircleCount = -3;
 				Assert.Equal(12, wheel.PieceCount);
 				Assert.Equal(4, wheel.CircleCount);
+			}
+		}
+
+		[Fact]
+		public void SpokesOfSixPiecesLieOnSectorBoundaries()
+		{
+			using (var form = new MainForm())
+			{
+				var wheel = Wheel(form);
+				wheel.PieceCount = 6;
+				using (var bmp = Paint(wheel))
+				{
+					float r = Math.Min(wheel.Width, wheel.Height) * 0.5f;
+					// Boundaries of 6 pieces start at -120 degrees; sector middles lie 30 degrees on.
+					for (int k = 0; k < 6; k++)
+					{
+						Assert.True(DarkNear(bmp, r, -120 + 60 * k), $"no spoke at {-120 + 60 * k} degrees");
+						Assert.False(DarkNear(bmp, r, -90 + 60 * k), $"spoke at {-90 + 60 * k} degrees");
+					}
+				}
+			}
+		}
+
+		// Looks around the point at 0.7 of the radius on the ray at the given angle, between ring 2's
+		// captions and its outer circle.
+		static bool DarkNear(Bitmap bmp, float r, double degrees)
+		{
+			double a = degrees * Math.PI / 180.0;
+			int cx = (int)Math.Round(r + Math.Cos(a) * r * 0.7), cy = (int)Math.Round(r + Math.Sin(a) * r * 0.7);
+			for (int x = -1; x <= 1; x++)
+				for (int y = -1; y <= 1; y++)
+					if (Dark(bmp.GetPixel(cx + x, cy + y))) return true;
+			return false;
+		}
+
+		[Fact]
+		public void CaptionChangeOnShownFormRepaintsWheel()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				Application.DoEvents();
+				var wheel = Wheel(form);
+				bool invalidated = false;
+				wheel.Invalidated += (s, e) => invalidated = true;
+				wheel.Caption[5] = "five";
+				Assert.True(invalidated);
 			}
 		}
 	}

@@ -32,8 +32,6 @@ namespace CircleDemo.Tests
 			typeof(CircleOfFifths).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(wheel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0) });
 
-		static bool Dark(Color c) => c.R + c.G + c.B < 300;
-
 		[Fact]
 		public void StartShowsTwelvePiecesByFourRingsWithCaptionsAndCentreDisc()
 		{
@@ -145,7 +143,10 @@ namespace CircleDemo.Tests
 			int cx = (int)Math.Round(r + Math.Cos(a) * r * 0.7), cy = (int)Math.Round(r + Math.Sin(a) * r * 0.7);
 			for (int x = -1; x <= 1; x++)
 				for (int y = -1; y <= 1; y++)
-					if (Dark(bmp.GetPixel(cx + x, cy + y))) return true;
+				{
+					Color c = bmp.GetPixel(cx + x, cy + y);
+					if (c.R + c.G + c.B < 300) return true;
+				}
 			return false;
 		}
 

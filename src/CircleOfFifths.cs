@@ -278,7 +278,7 @@ namespace CircleDemo
 			{
 				radAngle += 0.5 * pieceR;
 			}
-			if (radAngle > DoublePI) radAngle -= DoublePI;
+			if (radAngle >= DoublePI) radAngle -= DoublePI;
 
 
 
@@ -293,9 +293,10 @@ namespace CircleDemo
 		public PointF GetPieceCenter(Point p)
 		{
 
-			// Piece 0 is centred at the top (-pi/2), and pieces advance clockwise in screen
-			// coordinates. The centre lies mid-ring at (ring + 0.5) ring widths.
-			double radAngle = p.X * DoublePI / m_pieceCount - HalfPI;
+			// With an even count piece 0 is centred at the top (-pi/2); with an odd count it starts
+			// there, as in OnPaint. Pieces advance clockwise in screen coordinates. The centre lies
+			// mid-ring at (ring + 0.5) ring widths.
+			double radAngle = (p.X + m_pieceCount % 2 * 0.5) * DoublePI / m_pieceCount - HalfPI;
 			float subW = (p.Y + 0.5f) * radius / m_circleCount;
 			float dx = (float)Math.Cos(radAngle) * subW;
 			float dy = (float)Math.Sin(radAngle) * subW;

@@ -99,12 +99,19 @@ namespace CircleDemo.Tests
 			using (var form = new MainForm())
 			{
 				var wheel = ClickableWheel(form, e => { });
-				for (int ring = 1; ring < 4; ring++)
-					for (int piece = 0; piece < 12; piece++)
-					{
-						PointF p = wheel.GetPieceCenter(new Point(piece, ring));
-						Assert.Equal(new Point(piece, ring), wheel.GetPosByMousePosition(Point.Round(p)));
-					}
+				float r = Math.Min(wheel.Width, wheel.Height) * 0.5f;
+				foreach (int count in new[] { 5, 12 })
+				{
+					wheel.PieceCount = count;
+					for (int ring = 1; ring < 4; ring++)
+						for (int piece = 0; piece < count; piece++)
+						{
+							PointF p = wheel.GetPieceCenter(new Point(piece, ring));
+							Assert.Equal(new Point(piece, ring), wheel.GetPosByMousePosition(Point.Round(p)));
+						}
+					// A press straight above the centre lies in piece 0.
+					Assert.Equal(new Point(0, 2), wheel.GetPosByMousePosition(new Point((int)r, (int)(r * 0.4))));
+				}
 
 				wheel.PieceCount = 0;
 				wheel.PieceCount = -3;

@@ -80,7 +80,7 @@ namespace CircleDemo
 				// The selection is stored before the event is raised, so the handler's Position
 				// and caption come from the sector just clicked.
 				SelectedPiecePosition = GetPosByMousePosition(e.Location);
-				OnSectorClick(GetString(m_mouseDownPos.X, m_mouseDownPos.Y));
+				if (m_mouseDownPos != EmptySelectedPosition) OnSectorClick(GetString(m_mouseDownPos.X, m_mouseDownPos.Y));
 			}
 
 		}

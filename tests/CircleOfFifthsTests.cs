@@ -85,10 +85,9 @@ namespace CircleDemo.Tests
 				var wheel = ClickableWheel(form, e => clicked = e);
 				foreach (PointF p in new[] { wheel.GetPieceCenter(new Point(0, 0)), new PointF(2, 2) })
 				{
-					clicked = null;
 					Mouse(wheel, "OnMouseDown", p);
-					Assert.Equal("", clicked.Message);
-					Assert.Equal(CircleOfFifths.EmptySelectedPosition, clicked.Position);
+					Assert.Null(clicked);
+					Assert.Equal(CircleOfFifths.EmptySelectedPosition, wheel.SelectedPiecePosition);
 				}
 			}
 		}

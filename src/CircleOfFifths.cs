@@ -214,7 +214,7 @@ namespace CircleDemo
 						float dy = (float)Math.Sin(angle) * minL / 2;
 						g.DrawLine(p, x, y, x + dx, y + dy);
 					}
-
+					p.Dispose(); p2.Dispose(); b.Dispose(); backColorB.Dispose();
 
 				}
 				

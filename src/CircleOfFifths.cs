@@ -264,13 +264,13 @@ namespace CircleDemo
 
 			// Asin returns only -pi/2..pi/2, so the sign of Y is used below to unfold the angle to
 			// a full turn.
-			double cosVal = Math.Asin(localMousePoint.X / mouseR);
+			double asinAngle = Math.Asin(localMousePoint.X / mouseR);
 
-			double radAngle = cosVal;
+			double radAngle;
 			if (localMousePoint.Y >= 0.0)
-				radAngle = 3 * HalfPI + cosVal;
+				radAngle = 3 * HalfPI + asinAngle;
 			else
-				radAngle = HalfPI - cosVal;
+				radAngle = HalfPI - asinAngle;
 			radAngle = 5 * HalfPI - radAngle;
 			double pieceR = DoublePI / m_pieceCount;
 			// This half-sector shift matches the start offset used for even counts in OnPaint.

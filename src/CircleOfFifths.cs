@@ -161,9 +161,9 @@ namespace CircleDemo
 					float diameter = circleWidthMax * (i + 1);
 					for (int j = 0; j < m_pieceCount; ++j)
 					{
-						Brush ball;
-						if (i == m_mouseDownPos.Y && j == m_mouseDownPos.X) ball = b; else ball = backColorB;
-						g.FillPie(ball, x, y, diameter, diameter, from + j * pieceAngle, pieceAngle);
+						Brush fillBrush;
+						if (i == m_mouseDownPos.Y && j == m_mouseDownPos.X) fillBrush = b; else fillBrush = backColorB;
+						g.FillPie(fillBrush, x, y, diameter, diameter, from + j * pieceAngle, pieceAngle);
 					}
 
 				}

@@ -134,7 +134,7 @@ namespace CircleDemo
 			if (minL >= 1)
 			{
 				// for fill
-				float circleWidthMax = (float)minL / (float)m_circleCount;
+				float circleWidthMax = (float)minL / m_circleCount;
 				float pieceAngle = 360.0f / m_pieceCount;
 				float from = -90.0f;
 				// With an even count, the start moves back half a sector. For example, 12 pieces
@@ -235,7 +235,7 @@ namespace CircleDemo
 			return cap;
 		}
 
-		private void DrawCaption(Graphics g, int x, int y, System.Drawing.Brush b)
+		private void DrawCaption(Graphics g, int x, int y, Brush b)
 		{
 			String text = GetString(x, y);
 			
